@@ -47,6 +47,9 @@ namespace Ralrotix.Subscribe.Repositories
         /// </summary>
         internal bool Delete(params int[] SubscribeID)
         { 
+            if (SubscribeID.Length == 0)
+                return false;
+
             #region 构造编号集合
             StringBuilder IDCollection = new StringBuilder("(");
             foreach (int ID in SubscribeID)
